@@ -41,7 +41,7 @@ public class AdManager : MonoBehaviour
 
     public static void ShowVideo()
     {
-
+        Appodeal.show(Appodeal.NON_SKIPPABLE_VIDEO);
     }
 
     public static void ShowRewarded()
