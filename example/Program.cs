@@ -11,6 +11,7 @@ public static class Program
 {
     public static void Main()
     {
+        CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
         Scenes.Register();
         SceneManager.LoadScene(Scenes.First);
         PlayerLoop.Frame();
@@ -31,7 +32,7 @@ public static class Program
             switch (words[0])
             {
                 case "wait":
-                    Wait(float.Parse(words[1], CultureInfo.InvariantCulture));
+                    Wait(float.Parse(words[1]));
                     break;
                 case "tap":
                     if (!Tap(words[1], words.Length > 2 ? int.Parse(words[2]) : 0))
@@ -48,9 +49,9 @@ public static class Program
                     if (Scenes.Rig == null)
                         return "no camera to turn on this screen";
                     if (words[0] == "drag")
-                        Drag(float.Parse(words[1], CultureInfo.InvariantCulture), words.Length > 2 && words[2] == "ui");
+                        Drag(float.Parse(words[1]), words.Length > 2 && words[2] == "ui");
                     else
-                        Pinch(float.Parse(words[1], CultureInfo.InvariantCulture));
+                        Pinch(float.Parse(words[1]));
                     break;
                 case "focus":
                     Focus(words[1] == "on");
@@ -59,7 +60,7 @@ public static class Program
                     Gizmos();
                     break;
                 default:
-                    return $"unknown command {words[0]}; try wait, tap, enter, exit, drag, pinch, focus or gizmos";
+                    return $"unknown command {words[0]}";
             }
         }
         catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException)
@@ -108,9 +109,7 @@ public static class Program
         return true;
     }
 
-    /// <summary>
-    /// The mother walks into or out of a trigger, as the physics engine would report it.
-    /// </summary>
+    // In place of the physics engine.
     public static void Walk(bool enter, string trigger)
     {
         Scenes.Mother.gameObject.SendMessage(enter ? "OnTriggerEnter" : "OnTriggerExit", Scenes.Triggers[trigger]);
@@ -148,8 +147,8 @@ public static class Program
                 Input.touches[i] = new Touch
                 {
                     phase = frame == 0 ? TouchPhase.Began : moving ? TouchPhase.Moved : TouchPhase.Ended,
-                    position = new Vector2(startX[i] + stepX[i] * Math.Min(frame, steps), 500),
-                    deltaPosition = new Vector2(moving ? stepX[i] : 0, 0),
+                    position = new Vector2 { x = startX[i] + stepX[i] * Math.Min(frame, steps), y = 500 },
+                    deltaPosition = new Vector2 { x = moving ? stepX[i] : 0 },
                 };
             PlayerLoop.Frame();
         }
@@ -162,9 +161,7 @@ public static class Program
         PlayerLoop.Frame();
     }
 
-    /// <summary>
-    /// Draws the scripts' gizmos, as the editor would.
-    /// </summary>
+    // In place of the editor.
     public static void Gizmos()
     {
         PlayerLoop.Broadcast("OnDrawGizmos");

@@ -53,6 +53,7 @@ public static class Scenes
     private static void BuildGame()
     {
         GameObject pet = Make("Pet");
+        pet.transform.position = new Vector3(1, 0, 2);
         PetAnimator = pet.AddComponent<Animator>();
         Pet = pet.AddComponent<PetManager>();
         Transform joint = pet.transform;

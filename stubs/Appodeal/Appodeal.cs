@@ -1,6 +1,5 @@
 // Stand-in for the parts of the Appodeal ad SDK that the game calls, not the SDK itself: there is no
 // ad network here, so the Android client logs what was asked for.
-using System.Linq;
 using AppodealAds.Unity.Common;
 using UnityEngine;
 
@@ -41,11 +40,12 @@ namespace AppodealAds.Unity.Android
         public void show(int adTypes) => Debug.Log($"Appodeal: show {Names(adTypes)}");
         public void onResume() => Debug.Log("Appodeal: resume");
 
-        private static string Names(int adTypes) => string.Join(" and ", new[]
+        // The game asks for one ad type at a time.
+        private static string Names(int adTypes) => adTypes switch
         {
-            (adTypes & Api.Appodeal.INTERSTITIAL) != 0 ? "interstitial" : null,
-            (adTypes & Api.Appodeal.REWARDED_VIDEO) != 0 ? "rewarded video" : null,
-            (adTypes & Api.Appodeal.NON_SKIPPABLE_VIDEO) != 0 ? "non-skippable video" : null,
-        }.Where(name => name != null));
+            Api.Appodeal.INTERSTITIAL => "interstitial",
+            Api.Appodeal.REWARDED_VIDEO => "rewarded video",
+            _ => "non-skippable video",
+        };
     }
 }

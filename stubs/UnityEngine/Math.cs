@@ -8,16 +8,10 @@ namespace UnityEngine
     {
         public float x, y;
 
-        public Vector2(float x, float y)
-        {
-            this.x = x;
-            this.y = y;
-        }
-
         internal N.Vector2 n => new N.Vector2(x, y);
         public float magnitude => n.Length();
 
-        public static implicit operator Vector2(N.Vector2 v) => new Vector2(v.X, v.Y);
+        public static implicit operator Vector2(N.Vector2 v) => new Vector2 { x = v.X, y = v.Y };
         public static Vector2 operator -(Vector2 a, Vector2 b) => a.n - b.n;
     }
 
@@ -80,15 +74,7 @@ namespace UnityEngine
     {
         public float r, g, b, a;
 
-        public Color(float r, float g, float b, float a)
-        {
-            this.r = r;
-            this.g = g;
-            this.b = b;
-            this.a = a;
-        }
-
-        public static Color red => new Color(1, 0, 0, 1);
+        public static Color red => new Color { r = 1, a = 1 };
 
         public override string ToString() => $"RGBA({r}, {g}, {b}, {a})";
     }

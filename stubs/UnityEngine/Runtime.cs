@@ -16,14 +16,8 @@ namespace UnityEngine
         public const float step = 0.02f;
         public static readonly List<GameObject> live = new List<GameObject>();
 
-        private class Routine
-        {
-            public MonoBehaviour owner;
-            public IEnumerator body;
-            public float resumeAt;
-        }
-
-        private static readonly List<Routine> _routines = new List<Routine>();
+        private static readonly List<(MonoBehaviour owner, IEnumerator body, float resumeAt)> _routines =
+            new List<(MonoBehaviour, IEnumerator, float)>();
 
         public static void Frame()
         {
@@ -34,14 +28,15 @@ namespace UnityEngine
                 if (script.started) continue;
                 script.started = true;
                 if (Call(script, "Start") is IEnumerator body)
-                    Resume(new Routine { owner = script, body = body });
+                    Resume(script, body);
             }
             foreach (MonoBehaviour script in Scripts()) Call(script, "FixedUpdate");
             foreach (MonoBehaviour script in Scripts()) Call(script, "Update");
-            foreach (Routine routine in _routines.ToArray())
+            foreach (var routine in _routines.ToArray())
             {
-                if (!Runs(routine.owner)) _routines.Remove(routine);
-                else if (Time.time >= routine.resumeAt) Resume(routine);
+                if (Runs(routine.owner) && Time.time < routine.resumeAt) continue;
+                _routines.Remove(routine);
+                if (Runs(routine.owner)) Resume(routine.owner, routine.body);
             }
             UnityEngine.SceneManagement.SceneManager.EndFrame();
         }
@@ -55,12 +50,10 @@ namespace UnityEngine
         }
 
         // `yield return null` resumes next frame, WaitForSeconds once its time has passed.
-        private static void Resume(Routine routine)
+        private static void Resume(MonoBehaviour owner, IEnumerator body)
         {
-            _routines.Remove(routine);
-            if (!routine.body.MoveNext()) return;
-            routine.resumeAt = Time.time + (routine.body.Current is WaitForSeconds wait ? wait.seconds : step / 2);
-            _routines.Add(routine);
+            if (body.MoveNext())
+                _routines.Add((owner, body, Time.time + (body.Current is WaitForSeconds wait ? wait.seconds : step / 2)));
         }
 
         private static IEnumerable<MonoBehaviour> Scripts()
@@ -150,16 +143,13 @@ namespace UnityEngine
         public static void Log(object message) => Console.WriteLine(message);
     }
 
-    [AttributeUsage(AttributeTargets.Field)]
     public class SerializeField : Attribute { }
 
-    [AttributeUsage(AttributeTargets.Field)]
     public class HeaderAttribute : Attribute
     {
         public HeaderAttribute(string header) { }
     }
 
-    [AttributeUsage(AttributeTargets.Class)]
     public class ExecuteInEditMode : Attribute { }
 }
 
