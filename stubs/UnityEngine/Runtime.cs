@@ -34,9 +34,10 @@ namespace UnityEngine
             foreach (MonoBehaviour script in Scripts()) Call(script, "Update");
             foreach (var routine in _routines.ToArray())
             {
-                if (Runs(routine.owner) && Time.time < routine.resumeAt) continue;
+                bool runs = Runs(routine.owner);
+                if (runs && Time.time < routine.resumeAt) continue;
                 _routines.Remove(routine);
-                if (Runs(routine.owner)) Resume(routine.owner, routine.body);
+                if (runs) Resume(routine.owner, routine.body);
             }
             UnityEngine.SceneManagement.SceneManager.EndFrame();
         }
