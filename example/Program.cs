@@ -72,7 +72,7 @@ public static class Program
 
     public static void Wait(float seconds)
     {
-        for (int frame = 0; frame < Math.Round(seconds / PlayerLoop.step); frame++)
+        for (int frame = 0; frame < Math.Round(seconds / PlayerLoop.frameTime); frame++)
             PlayerLoop.Frame();
     }
 

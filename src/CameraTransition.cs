@@ -118,7 +118,7 @@ public class CameraTransition : MonoBehaviour
         {
             case TouchPhase.Began:
                 // A touch that begins on UI, or while a UI element is selected, is left to the UI.
-                if (EventSystem.current.IsPointerOverGameObject() || EventSystem.current.currentSelectedGameObject != null)
+                if (EventSystem.current.IsPointerOverGameObject(Input.GetTouch(0).fingerId) || EventSystem.current.currentSelectedGameObject != null)
                     return;
 
                 _rotating = true;
@@ -142,16 +142,16 @@ public class CameraTransition : MonoBehaviour
         _mTiltAngle = Mathf.Clamp(_mTiltAngle, -m_TiltMin, m_TiltMax);
         _mPivotTargetRot = Quaternion.Euler(_mTiltAngle, _mPivotEulers.y, _mPivotEulers.z);
 
-        // Eases toward the targets; with smoothing 4 and a 0.02 s step, each call covers 8% of the
+        // Eases toward the targets; with smoothing 4 and a 0.02 s frame, each call covers 8% of the
         // remaining angle.
         MPivot.localRotation = Quaternion.Slerp(MPivot.localRotation, _mPivotTargetRot, _mTurnSmoothing * Time.deltaTime);
         transform.localRotation = Quaternion.Slerp(transform.localRotation, _mTransformTargetRot, _mTurnSmoothing * Time.deltaTime);
     }
 
     /// <summary>
-    /// Zoom runs before rotation; here Time.deltaTime is the fixed step.
+    /// Zoom runs before rotation, every frame so that no touch phase is missed.
     /// </summary>
-    private void FixedUpdate()
+    private void Update()
     {
         ProcessZoom();
         HandleRotationMovement();

@@ -20,6 +20,11 @@ public class MotherManager : MonoBehaviour
         PetManager.OnSetPet += OnSetPet;
     }
 
+    private void OnDestroy()
+    {
+        PetManager.OnSetPet -= OnSetPet;
+    }
+
     private void OnSetPet(PetManager pet)
     {
         _pet = pet;

@@ -19,13 +19,16 @@ public class PetManager : MonoBehaviour
     [SerializeField]
     private float _toilet;
 
+    private float _pendingSleep, _pendingFood, _pendingToilet;
+
     private float Sleep
     {
-        get => _sleep;
+        get => _pendingSleep;
         set
         {
-            // Changes under 0.01 are dropped without raising an event, so a tiny per-frame drain
-            // may not stick until it builds up across frames.
+            // Changes under 0.01 are held back without raising an event, so a tiny per-frame drain
+            // builds up across frames until it sticks.
+            _pendingSleep = value;
             if (System.Math.Abs(value - _sleep) < .01f)
             {
                 return;
@@ -34,21 +37,24 @@ public class PetManager : MonoBehaviour
             // Clamping means adding past the max or draining below zero stops at the bound, e.g.
             // 95 + 10 gives 100.
             _sleep = Mathf.Clamp(value, 0, MaxSleep);
+            _pendingSleep = _sleep;
             OnChangeSleep(_sleep);
         }
     }
 
     private float Food
     {
-        get => _food;
+        get => _pendingFood;
         set
         {
+            _pendingFood = value;
             if (System.Math.Abs(value - _food) < .01f)
             {
                 return;
             }
 
             _food = Mathf.Clamp(value, 0, MaxFood);
+            _pendingFood = _food;
             OnChangeFood(_food);
         }
     }
@@ -70,15 +76,17 @@ public class PetManager : MonoBehaviour
 
     private float Toilet
     {
-        get => _toilet;
+        get => _pendingToilet;
         set
         {
+            _pendingToilet = value;
             if (System.Math.Abs(value - _toilet) < .01f)
             {
                 return;
             }
 
             _toilet = Mathf.Clamp(value, 0, MaxToilet);
+            _pendingToilet = _toilet;
             OnChangeToilet(_toilet);
         }
     }

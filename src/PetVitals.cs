@@ -17,6 +17,11 @@ public class PetVitals : MonoBehaviour
         PetManager.OnSetPet += OnSetPet;
     }
 
+    private void OnDestroy()
+    {
+        PetManager.OnSetPet -= OnSetPet;
+    }
+
     private void OnSetPet(PetManager pet)
     {
         _pet = pet;

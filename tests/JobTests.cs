@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using UnityEngine.UI;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -16,6 +17,7 @@ public class JobTests
     private void Load(string scene)
     {
         Console.SetOut(_log);
+        PlayerLoop.frameTime = PlayerLoop.step;
         foreach (GameObject go in PlayerLoop.live.ToArray())
             UnityEngine.Object.Destroy(go);
         Scenes.Register();
@@ -120,6 +122,9 @@ public class JobTests
         Load("GameScene");
         Program.Wait(1);
         Assert.Equal(new[] { 0.99, 0.99, 0.99 }, Bars());
+        PlayerLoop.frameTime = 0.005f;
+        Program.Wait(1);
+        Assert.Equal(new[] { 0.98, 0.98, 0.98 }, Bars());
         bool destroyed = false;
         Scenes.Pet.OnDestroyPet += pet => destroyed = true;
         SceneManager.LoadScene("MenuScene");
@@ -151,6 +156,9 @@ public class JobTests
         UnityEngine.Object.Destroy(pet.gameObject);
         pet.AddFood(50);
         Assert.Equal(0.5, Bars()[1]);
+        Image oldFood = Scenes.FoodBar;
+        Load("GameScene");
+        Assert.Equal(0.5, Math.Round(oldFood.fillAmount, 3));
     }
 
     [Fact]
@@ -200,6 +208,10 @@ public class JobTests
         Assert.InRange(Turn, 0.1f, 0.5f);
         Program.Pinch(100);
         Assert.Equal(-5, Zoom, 0.001);
+        float turned = Turn;
+        PlayerLoop.frameTime = 0.005f;
+        Program.Drag(-100, false);
+        Assert.True(Turn < turned);
     }
 
     [Fact]

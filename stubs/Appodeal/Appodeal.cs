@@ -40,7 +40,6 @@ namespace AppodealAds.Unity.Android
         public void show(int adTypes) => Debug.Log($"Appodeal: show {Names(adTypes)}");
         public void onResume() => Debug.Log("Appodeal: resume");
 
-        // The game asks for one ad type at a time.
         private static string Names(int adTypes) => adTypes switch
         {
             Api.Appodeal.INTERSTITIAL => "interstitial",

@@ -40,9 +40,6 @@ namespace UnityEngine
 
         public void SetActive(bool value) => activeSelf = value;
 
-        /// <summary>
-        /// A script's Awake runs here when the object is active.
-        /// </summary>
         public T AddComponent<T>() where T : Component, new()
         {
             var component = new T { gameObject = this };
@@ -96,9 +93,6 @@ namespace UnityEngine
 
     public class Animator : Behaviour
     {
-        /// <summary>
-        /// The state last played; there are no animations to run.
-        /// </summary>
         public string state;
 
         public void Play(string stateName) => state = stateName;
@@ -115,8 +109,7 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// Position and rotation relative to the parent; world values follow the parent chain (no scale).
-    /// Enumerates its direct children.
+    /// World values follow the parent chain (no scale); enumerates its direct children.
     /// </summary>
     public class Transform : Component, IEnumerable
     {

@@ -8,12 +8,14 @@ using System.Reflection;
 namespace UnityEngine
 {
     /// <summary>
-    /// The host calls Frame once per frame of 0.02 s: Start where due, FixedUpdate, Update, then
-    /// coroutines, then any scene switch.
+    /// The host calls Frame once per frame of frameTime: Start where due, FixedUpdate for each 0.02 s
+    /// step come due, Update, then coroutines, then any scene switch.
     /// </summary>
     public static class PlayerLoop
     {
         public const float step = 0.02f;
+        public static float frameTime = step;
+        private static float _fixedTime;
         public static readonly List<GameObject> live = new List<GameObject>();
 
         private static readonly List<(MonoBehaviour owner, IEnumerator body, float resumeAt)> _routines =
@@ -21,8 +23,7 @@ namespace UnityEngine
 
         public static void Frame()
         {
-            Time.time += step;
-            Time.deltaTime = step;
+            Time.time += frameTime;
             foreach (MonoBehaviour script in Scripts())
             {
                 if (script.started) continue;
@@ -30,7 +31,10 @@ namespace UnityEngine
                 if (Call(script, "Start") is IEnumerator body)
                     Resume(script, body);
             }
-            foreach (MonoBehaviour script in Scripts()) Call(script, "FixedUpdate");
+            Time.deltaTime = step;
+            for (_fixedTime += frameTime; _fixedTime >= step; _fixedTime -= step)
+                foreach (MonoBehaviour script in Scripts()) Call(script, "FixedUpdate");
+            Time.deltaTime = frameTime;
             foreach (MonoBehaviour script in Scripts()) Call(script, "Update");
             foreach (var routine in _routines.ToArray())
             {
@@ -42,9 +46,6 @@ namespace UnityEngine
             UnityEngine.SceneManagement.SceneManager.EndFrame();
         }
 
-        /// <summary>
-        /// Sends a message to every running script, as Unity does for focus and gizmos.
-        /// </summary>
         public static void Broadcast(string message, params object[] args)
         {
             foreach (MonoBehaviour script in Scripts()) Call(script, message, args);
@@ -54,7 +55,7 @@ namespace UnityEngine
         private static void Resume(MonoBehaviour owner, IEnumerator body)
         {
             if (body.MoveNext())
-                _routines.Add((owner, body, Time.time + (body.Current is WaitForSeconds wait ? wait.seconds : step / 2)));
+                _routines.Add((owner, body, Time.time + (body.Current is WaitForSeconds wait ? wait.seconds : frameTime / 2)));
         }
 
         private static IEnumerable<MonoBehaviour> Scripts()
@@ -67,9 +68,6 @@ namespace UnityEngine
 
         private static bool Runs(MonoBehaviour script) => !script.destroyed && script.enabled && script.gameObject.activeInHierarchy;
 
-        /// <summary>
-        /// Calls a message by name, private or public, as Unity finds it; null when the script has none.
-        /// </summary>
         internal static object Call(Component target, string message, params object[] args) =>
             target.GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.Invoke(target, args);
 
@@ -96,9 +94,6 @@ namespace UnityEngine
 
     public static class Input
     {
-        /// <summary>
-        /// Set by the host each frame.
-        /// </summary>
         public static Touch[] touches = new Touch[0];
 
         public static int touchCount => touches.Length;
@@ -111,9 +106,10 @@ namespace UnityEngine
         public Vector2 position;
         public Vector2 deltaPosition;
         public TouchPhase phase;
+        public int fingerId;
     }
 
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+    public enum TouchPhase { Began, Moved, Stationary, Ended }
 
     public class WaitForSeconds
     {
@@ -158,9 +154,6 @@ namespace UnityEngine.SceneManagement
 {
     public static class SceneManager
     {
-        /// <summary>
-        /// The code that builds each scene, registered by name by the host.
-        /// </summary>
         public static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
 
         public static string activeScene { get; private set; }
@@ -223,7 +216,7 @@ namespace UnityEngine.EventSystems
         public bool pointerOverUI;
         public GameObject currentSelectedGameObject;
 
-        public bool IsPointerOverGameObject() => pointerOverUI;
+        public bool IsPointerOverGameObject(int pointerId) => pointerOverUI;
 
         private void Awake() => current = this;
     }
