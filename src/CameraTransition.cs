@@ -52,9 +52,9 @@ public class CameraTransition : MonoBehaviour
     /// True moves toward the pivot at 5 units per second until z reaches _minZoom, false moves away
     /// until _maxZoom; one step can pass the limit.
     /// </summary>
-    private void GoZoom(bool mybool)
+    private void GoZoom(bool zoomIn)
     {
-        if (mybool)
+        if (zoomIn)
         {
             if (MainCamera.transform.localPosition.z < _minZoom)
                 MainCamera.transform.localPosition += new Vector3(0f, 0f, 5 * Time.deltaTime);
@@ -89,9 +89,7 @@ public class CameraTransition : MonoBehaviour
                 float difference = lastMagnitude - curMagnitude;
 
                 // Spreading fingers zooms in: 100 px last and 120 px now gives -20, so true.
-                bool _zoom = difference < 0;
-
-                GoZoom(_zoom);
+                GoZoom(difference < 0);
 
                 break;
             case TouchPhase.Stationary:
