@@ -7,8 +7,7 @@ namespace AppodealAds.Unity
         /// </summary>
         internal static Common.IAppodealAdsClient GetAppodealAdsClient()
         {
-            Android.AndroidAppodealClient client = new Android.AndroidAppodealClient();
-            return client;
+            return new Android.AndroidAppodealClient();
         }
     }
 }
