@@ -145,8 +145,8 @@ public class PetManager : MonoBehaviour
         OnDestroyPet(this);
     }
 
-    public void AddFood(float f) => Food += f;
-    public void AddSleep(float f) => Sleep += f;
-    public void AddToilet(float f) => Toilet += f;
+    public void AddFood(float amount) => Food += amount;
+    public void AddSleep(float amount) => Sleep += amount;
+    public void AddToilet(float amount) => Toilet += amount;
 
 }
